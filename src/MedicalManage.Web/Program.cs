@@ -20,17 +20,24 @@ namespace MedicalManage.Web
             while (true)
             {
                 var context = listener.GetContext();
-                var request = new HttpRequestMessage(new HttpMethod(context.Request.HttpMethod), context.Request.Url);
-                request.Content = new StreamContent(context.Request.InputStream);
-                request.Content.Headers.TryAddWithoutValidation("Content-Type", context.Request.ContentType);
-                var response = server.SendAsync(request).Result;
-                context.Response.StatusCode = (int)response.StatusCode;
-                if (response.Content != null)
+                try
                 {
-                    context.Response.ContentType = response.Content.Headers.ContentType?.ToString();
-                    response.Content.CopyToAsync(context.Response.OutputStream).Wait();
+                    var request = new HttpRequestMessage(new HttpMethod(context.Request.HttpMethod), context.Request.Url);
+                    request.Content = new StreamContent(context.Request.InputStream);
+                    request.Content.Headers.TryAddWithoutValidation("Content-Type", context.Request.ContentType);
+                    var response = server.SendAsync(request).Result;
+                    context.Response.StatusCode = (int)response.StatusCode;
+                    if (response.Content != null)
+                    {
+                        context.Response.ContentType = response.Content.Headers.ContentType?.ToString();
+                        response.Content.CopyToAsync(context.Response.OutputStream).Wait();
+                    }
+                    context.Response.Close();
                 }
-                context.Response.Close();
+                catch
+                {
+                    context.Response.Abort();
+                }
             }
         }
     }
