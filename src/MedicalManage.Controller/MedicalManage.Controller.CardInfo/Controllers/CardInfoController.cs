@@ -194,7 +194,7 @@ namespace MedicalManage.Controller.CardInfo.Controllers
                 //先解密
                 var Json = new SM4Util().Decrypt_ECB(input.encryptData);
                 //转化成对象
-                var Input = MelvoBexJsonHelper.Convert<OnlineBindCardInfoInput>(Json);
+                var Input = NewtonsoftJsonHelper.Convert<OnlineBindCardInfoInput>(Json);
                 //验签
                 var verify = SignatureHelper.GetSignatureInfo<OnlineBindCardInfoInput>(Input, input.timestamp);
                 if (verify.Equals(input.sign))
@@ -287,7 +287,7 @@ namespace MedicalManage.Controller.CardInfo.Controllers
                 //先解密
                 var Json = new SM4Util().Decrypt_ECB(input.encryptData);
                 //转化成对象
-                var Input = MelvoBexJsonHelper.Convert<OnlineQueryCardInfoInput>(Json);
+                var Input = NewtonsoftJsonHelper.Convert<OnlineQueryCardInfoInput>(Json);
                 //验签
                 var verify = SignatureHelper.GetSignatureInfo<OnlineQueryCardInfoInput>(Input, input.timestamp);
                 if (verify.Equals(input.sign))

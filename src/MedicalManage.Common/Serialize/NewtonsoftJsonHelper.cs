@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 
 namespace MedicalManage.Common.Serialize
 {
-    public static class MelvoBexJsonHelper
+    public static class NewtonsoftJsonHelper
     {
         public static T Convert<T>(string json)
         {
