@@ -192,15 +192,15 @@ namespace MedicalManage.Controller.CardInfo.Controllers
             else
             {
                 //先解密
-                var Json = new SM4Util().Decrypt_ECB(input.encryptData);
+                var json = new SM4Util().Decrypt_ECB(input.encryptData);
                 //转化成对象
-                var Input = NewtonsoftJsonHelper.Convert<OnlineBindCardInfoInput>(Json);
+                var data = NewtonsoftJsonHelper.Convert<OnlineBindCardInfoInput>(json);
                 //验签
-                var verify = SignatureHelper.GetSignatureInfo<OnlineBindCardInfoInput>(Input, input.timestamp);
+                var verify = SignatureHelper.GetSignatureInfo<OnlineBindCardInfoInput>(data, input.timestamp);
                 if (verify.Equals(input.sign))
                 {
                     //验签通过则执行业务
-                    var signaturedata = hospital_XXXX.OnlineBindCardInfo(Input);
+                    var signaturedata = hospital_XXXX.OnlineBindCardInfo(data);
                     //再加密返回
                     outPut = GetOnlineSigntrueParamOutput(signaturedata);
                     return outPut;
@@ -285,15 +285,15 @@ namespace MedicalManage.Controller.CardInfo.Controllers
             else
             {
                 //先解密
-                var Json = new SM4Util().Decrypt_ECB(input.encryptData);
+                var json = new SM4Util().Decrypt_ECB(input.encryptData);
                 //转化成对象
-                var Input = NewtonsoftJsonHelper.Convert<OnlineQueryCardInfoInput>(Json);
+                var data = NewtonsoftJsonHelper.Convert<OnlineQueryCardInfoInput>(json);
                 //验签
-                var verify = SignatureHelper.GetSignatureInfo<OnlineQueryCardInfoInput>(Input, input.timestamp);
+                var verify = SignatureHelper.GetSignatureInfo<OnlineQueryCardInfoInput>(data, input.timestamp);
                 if (verify.Equals(input.sign))
                 {
                     //验签通过则执行业务
-                    var signaturedata = hospital_XXXX.OnlineQueryPerson(Input);
+                    var signaturedata = hospital_XXXX.OnlineQueryPerson(data);
                     //再加密返回
                     outPut = GetOnlineSigntrueParamOutput(signaturedata.ConvertToData());
                     return outPut;
